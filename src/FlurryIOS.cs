@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members or behaviour of its own.
+/// </summary>
+public class FlurryIOS : MonoBehaviour
+{
+    
+}

@@ -1,0 +1,41 @@
+using UnityEngine;
+
+/// <summary>
+/// Moves toward target until within minDistance, then backs away until maxDistance, repeating.
+/// </summary>
+public class YoyoTowardsObject : MonoBehaviour
+{
+    public Transform target;
+    public float minDistance=20f;
+    public float maxDistance=100f;
+    public float speed=20f;
+    float _sqrtMinDist, _sqrtMaxDist;
+    float _dir;
+    float _dist;
+    bool _allowChangeDirection;
+
+    // Use this for initialization
+    void Start ()
+    {
+	
+	}
+	
+    // Update is called once per frame
+    void Update ()
+    {
+        _dist = Vector3.SqrMagnitude(transform.position-target.position);
+        // Squared so they compare with the squared distance without a square root.
+        _sqrtMinDist=minDistance*minDistance;
+        _sqrtMaxDist=maxDistance*maxDistance;
+        _allowChangeDirection=_dist<=_sqrtMinDist || _dist>=_sqrtMaxDist;
+        if(_allowChangeDirection)
+        {
+            // Between the bounds the previous direction is kept; _dir starts at 0, so nothing
+            // moves until a bound is crossed.
+            _dir=(_dist<=_sqrtMinDist)?-1:(_dist>=_sqrtMaxDist)?1:-1;
+        }
+        float step=_dir* speed * Time.deltaTime;
+        transform.position = Vector3.MoveTowards(transform.position, target.position, step);
+
+    }
+}
