@@ -154,6 +154,7 @@ public class OnFirePrototype : MonoBehaviour
 
 		adBenefitButton.OnAdBenefitCompleted += OnAdBenefitComplete;
 		adBenefitButton.OnAdStarted += OnAdStarted;
+		AdColony.OnAdAvailabilityChange += OnAvailabilityChange;
 
 		adBenefitButton.gameObject.SetActive(false);
 		playAgainButton.gameObject.SetActive(false);
@@ -319,6 +320,7 @@ public class OnFirePrototype : MonoBehaviour
 		startGameCounterLabel.text = "READY";
 
 		_tonMessages.SetMessage("here we go");
+		yield return new WaitForSeconds(1);
 
 		int seconds = 3;
 		while (seconds > 0)
@@ -1501,5 +1503,6 @@ public class OnFirePrototype : MonoBehaviour
 
         adBenefitButton.OnAdBenefitCompleted -= OnAdBenefitComplete;
         adBenefitButton.OnAdStarted -= OnAdStarted;
+        AdColony.OnAdAvailabilityChange -= OnAvailabilityChange;
 	}
 }

@@ -1,0 +1,1 @@
+public enum ADCVideoZoneType { Interstitial, Rewarded }
