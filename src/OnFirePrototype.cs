@@ -764,6 +764,8 @@ public class OnFirePrototype : MonoBehaviour
 			gameOver = true;
 			leftButton.interactable = false;
 			rightButton.interactable = false;
+			// Also ends an idle countdown, which would otherwise end the game a second time.
+			StopTOnMovement();
 			StartCoroutine(DoGameOver());
 		}
 	}

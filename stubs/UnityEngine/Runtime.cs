@@ -96,7 +96,10 @@ namespace UnityEngine
 		public static void DeleteAll()
 		{
 			_values = new Dictionary<string, string>();
-			File.Delete(FilePath);
+			if (File.Exists(FilePath))
+			{
+				File.Delete(FilePath);
+			}
 		}
 	}
 
