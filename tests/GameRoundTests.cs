@@ -89,7 +89,7 @@ public class GameRoundTests : GamePlay
 		Assert.Equal(7, Game.bricks.Count);
 		Assert.Equal("TAP " + Game.bricks[0].side, Label.text);
 
-		TapRight();
+		FrameLoop.PressKey(Game.bricks[0].IsLeft ? KeyCode.A : KeyCode.RightArrow);
 		Run(0.5f);
 		Assert.True(Score >= 1);
 		Assert.Equal("x1", Game.multiplyerLabel.text);
@@ -122,7 +122,8 @@ public class GameRoundTests : GamePlay
 		Tap(Brick.Side.LEFT);
 		Assert.Equal(3, Hearts);
 
-		Game.StartJetpackMode();
+		Front(Brick.Type.JETPACK, Brick.Side.LEFT);
+		Tap(Brick.Side.RIGHT);
 		Assert.True(Game.jetPack.activeSelf);
 		Assert.True(RunUntil(() => !Game.jetPack.activeSelf));
 		Run(1);
