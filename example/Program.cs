@@ -7,11 +7,12 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The start: loads the game scene and runs the engine stand-in's frame loop in real time, taking typed commands
-/// (a/left, d/right, click NAME, quit) and printing what changes on screen.
+/// (a/left, d/right, click NAME, quit) and printing what changes on screen, the brick stack included.
 /// </summary>
 public static class Program
 {
 	static Dictionary<Object, string> _shown = new Dictionary<Object, string>();
+	static string _bricksShown = "Bricks:";
 
 	public static void Main()
 	{
@@ -44,6 +45,23 @@ public static class Program
 			FrameLoop.Step((float)(now - last));
 			last = now;
 			PrintChanges(scene.root.transform);
+			PrintBricks(scene.game.bricks);
+		}
+	}
+
+	/// <summary>Bricks are images, so the stack is printed as one line when it changes: front brick first, the side of a
+	/// NORMAL brick, TYPE:SIDE of any other.</summary>
+	static void PrintBricks(List<Brick> bricks)
+	{
+		string line = "Bricks:";
+		foreach (var brick in bricks)
+		{
+			line += " " + (brick.type == Brick.Type.NORMAL ? "" : brick.type + ":") + brick.side;
+		}
+		if (line != _bricksShown)
+		{
+			_bricksShown = line;
+			System.Console.WriteLine(line);
 		}
 	}
 
