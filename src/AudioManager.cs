@@ -69,7 +69,7 @@ public class AudioManager : MonoBehaviour
             if (autoLoad)
                 item.LoadAudioClip();
 
-            item.State = item.clip == null ? AudioItem.state.Loaded : AudioItem.state.Playing;
+            item.State = item.clip == null ? AudioItem.state.Stopped : AudioItem.state.Loaded;
 
             _audioItems[i] = item;
 
@@ -157,14 +157,14 @@ public class AudioManager : MonoBehaviour
 
         int audioIndex = GetAudioIndexByName(audioName);
 
-        // A new copy starts while the live count is at most maxOneShotAudiosPerTime. With the
-        // default of 6, up to 7 copies can overlap.
-        if (_oneShotAudios[audioIndex] <= maxOneShotAudiosPerTime)
+        // A new copy starts while the live count is below maxOneShotAudiosPerTime. With the
+        // default of 6, up to 6 copies can overlap.
+        if (_oneShotAudios[audioIndex] < maxOneShotAudiosPerTime)
         {
             AudioItem item = GetAudioItemByName(audioName);
             item.Mute(type == Type.SoundFx ? IsSoundFxMuted : IsSoundTrackMuted);
 
-            if (!IsSoundFxMuted)
+            if (!(type == Type.SoundFx ? IsSoundFxMuted : IsSoundTrackMuted))
             {
                 _oneShotAudios[audioIndex]++;
 
@@ -329,6 +329,8 @@ public class AudioManager : MonoBehaviour
             Destroy(_audioItems[i].gameObject);
             _audioItems[i] = null;
         }
+
+        _initialized = false;
 
         // Releases the clips the destroyed items no longer reference.
         Resources.UnloadUnusedAssets();

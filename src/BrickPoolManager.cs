@@ -80,13 +80,12 @@ public class BrickPoolManager : MonoBehaviour
 
 	Brick GetBrickClone (Brick brick)
 	{
-		// Returns the clone; the isEnabled write above touches the prefab, not the clone.
 		GameObject clone = Instantiate (brick.gameObject);
 		// false keeps the clone's local transform as authored instead of keeping its world
 		// position.
 		clone.transform.SetParent (transform, false);
 		clone.SetActive (false);
-		brick.isEnabled = false;
+		clone.GetComponent<Brick> ().isEnabled = false;
 		return clone.GetComponent<Brick> ();
 	}
 }

@@ -200,7 +200,8 @@ public class GameUsageData : MonoBehaviour
         float averageCaptureTime = 0.0f;
         for (int i = 0; i < crystal_captures_times.Count; ++i)
             averageCaptureTime += crystal_captures_times[i];
-        averageCaptureTime /= crystal_captures_times.Count;
+        if (crystal_captures_times.Count > 0)
+            averageCaptureTime /= crystal_captures_times.Count;
 
         float averagePortalTime = 0.0f;
         for (int i = 0; i < portal_open_times.Count; ++i)

@@ -224,8 +224,10 @@ public class OnFirePrototype : MonoBehaviour
 
 	public void OnAvailabilityChange(bool availability, string zone)
 	{
-		if (_adColonyZoneId == zone)
+		// Only between games, and without the finish handler, which would start a second countdown.
+		if (availability && _adColonyZoneId == zone && playAgainButton.gameObject.activeSelf)
 		{
+			ADCAdManager.RemoveOnVideoFinishedMethod(OnAdColonyVideoFinished);
 			ADCAdManager.ShowVideoAdByZoneKey(_adColonyZoneIdKey);
 		}
 	}
@@ -562,7 +564,7 @@ public class OnFirePrototype : MonoBehaviour
 			// coin gives ceil(3 * 0.75) = 3 points.
 			var factor = (0.4f - time) / 0.4f;
 			var factor2 = (0.4f - averageTime) / 0.4f;
-			_speedBarScale = factor2;
+			_speedBarScale = Mathf.Max(0f, factor2);
 			speedScaleBar.rectTransform.DOScaleY(_speedBarScale, 0.3f);
 			_scoreMultiplyer = FTools.Round(factor * 10f, 2);
 
@@ -1483,6 +1485,9 @@ public class OnFirePrototype : MonoBehaviour
 		StopTOnAnimations();
 		StopTOnMovement();
         StartTOnMovement();
+		// The walk started is the idle countdown, not one toward this side, so the next correct tap
+		// must start a new one.
+		_lastBrickSide = Brick.Side.NOT_SETTED;
     }
 
     void OnDestroy()
@@ -1506,5 +1511,6 @@ public class OnFirePrototype : MonoBehaviour
         adBenefitButton.OnAdBenefitCompleted -= OnAdBenefitComplete;
         adBenefitButton.OnAdStarted -= OnAdStarted;
         AdColony.OnAdAvailabilityChange -= OnAvailabilityChange;
+        ADCAdManager.RemoveOnVideoFinishedMethod(OnAdColonyVideoFinished);
 	}
 }

@@ -304,7 +304,7 @@ public class Oscillator : MonoBehaviour
 
                 // Ramp example: at 0.05 per tick the speed reaches full after 20 ticks, about 0.4s
                 // at the default Frequency.
-                _sf=(_sf<1)?_sf+_sfInc:1;
+                _sf=(_sf<1)?Mathf.Min(_sf+_sfInc,1):1;
                 EditorSpeedFade=_sf;
             }
             yield return new WaitForSeconds(Frequency);

@@ -37,17 +37,17 @@ public class TextureMotion : MonoBehaviour
     void Update ()
     {
         _offset.x += offsetXSpeed*Time.deltaTime;
-        // Offset past magnitude 1 is mirrored as 1 - x, e.g. 1.02 becomes -0.02, keeping it in
-        // range.
+        // Offset past magnitude 1 becomes 1 - |x|, e.g. 1.02 and -1.02 both become -0.02, keeping
+        // it in range.
         if(FTools.FloatAbs(_offset.x) > 1.0f)
         {
-            _offset.x = 1.0f - _offset.x;
+            _offset.x = 1.0f - FTools.FloatAbs(_offset.x);
         }
 
         _offset.y += offsetYSpeed*Time.deltaTime;
         if(FTools.FloatAbs(_offset.y) > 1.0f)
         {
-            _offset.y = 1.0f - _offset.y;
+            _offset.y = 1.0f - FTools.FloatAbs(_offset.y);
         }
 
         _tiling.x += tilingXSpeed*Time.deltaTime;

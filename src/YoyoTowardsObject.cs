@@ -10,7 +10,7 @@ public class YoyoTowardsObject : MonoBehaviour
     public float maxDistance=100f;
     public float speed=20f;
     float _sqrtMinDist, _sqrtMaxDist;
-    float _dir;
+    float _dir=1f;
     float _dist;
     bool _allowChangeDirection;
 
@@ -30,8 +30,8 @@ public class YoyoTowardsObject : MonoBehaviour
         _allowChangeDirection=_dist<=_sqrtMinDist || _dist>=_sqrtMaxDist;
         if(_allowChangeDirection)
         {
-            // Between the bounds the previous direction is kept; _dir starts at 0, so nothing
-            // moves until a bound is crossed.
+            // Between the bounds the previous direction is kept; _dir starts at 1, so the object
+            // first moves toward the target.
             _dir=(_dist<=_sqrtMinDist)?-1:(_dist>=_sqrtMaxDist)?1:-1;
         }
         float step=_dir* speed * Time.deltaTime;

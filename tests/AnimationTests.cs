@@ -97,6 +97,7 @@ public class AnimationTests : TestWorld
 		orbit.transform.position = new Vector3(10, 0, 0);
 		TextureMotion texture = new GameObject("Texture", typeof(Renderer)).AddComponent<TextureMotion>();
 		texture.offsetXSpeed = 0.5f;
+		texture.offsetYSpeed = -0.5f;
 		texture.tilingYSpeed = 1;
 		texture.maxTilingY = 2.5f;
 		Material material = texture.GetComponent<Renderer>().material;
@@ -104,12 +105,16 @@ public class AnimationTests : TestWorld
 		yoyo.target = new GameObject("Target").transform;
 		yoyo.transform.position = new Vector3(120, 0, 0);
 		yoyo.speed = 100;
+		YoyoTowardsObject between = new GameObject("Between").AddComponent<YoyoTowardsObject>();
+		between.target = yoyo.target;
+		between.transform.position = new Vector3(50, 0, 0);
 
 		var xs = new List<float>();
 		for (int i = 0; i < 150; i++)
 		{
 			FrameLoop.Step(0.02f);
 			xs.Add(yoyo.transform.position.x);
+			Assert.InRange(material.GetTextureOffset("_MainTex").y, -1f, 1f);
 			if (i == 49)
 			{
 				Assert.Equal(45f, spin.transform.localEulerAngles.x, 1);
@@ -118,6 +123,7 @@ public class AnimationTests : TestWorld
 				Assert.Equal(0.5f, material.GetTextureOffset("_MainTex").x, 3);
 				Assert.Equal(1f, material.GetTextureScale("_MainTex").x, 3);
 				Assert.Equal(2f, material.GetTextureScale("_MainTex").y, 3);
+				Assert.Equal(30f, between.transform.position.x, 1);
 			}
 		}
 		Assert.Equal(2.5f, material.GetTextureScale("_MainTex").y);

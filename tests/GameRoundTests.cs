@@ -56,12 +56,12 @@ public abstract class GamePlay : TestWorld
 		Tap(Game.bricks[0].IsLeft ? Brick.Side.RIGHT : Brick.Side.LEFT);
 	}
 
-	protected Brick Front(Brick.Type type, Brick.Side side)
+	protected Brick Front(Brick.Type type, Brick.Side side, int index = 0)
 	{
 		var pool = Game.GetComponent<BrickPoolManager>();
+		pool.DisableBrick(Game.bricks[index]);
 		var brick = pool.GetBrick(type, side);
-		pool.DisableBrick(Game.bricks[0]);
-		return Game.bricks[0] = brick;
+		return Game.bricks[index] = brick;
 	}
 
 	protected void LoseGame()
@@ -97,6 +97,12 @@ public class GameRoundTests : GamePlay
 		var walked = Mathf.Abs(Game.ton.transform.localPosition.x);
 		Run(0.3f);
 		Assert.InRange(Mathf.Abs(Game.ton.transform.localPosition.x), 1, walked - 5);
+		Run(2);
+		TapRight();
+		Run(0.3f);
+		TapRight();
+		Run(0.5f);
+		Assert.InRange(Game.speedScaleBar.rectTransform.localScale.y, 0f, 1f);
 
 		TapWrong();
 		Assert.Equal(2, Hearts);
@@ -130,6 +136,11 @@ public class GameRoundTests : GamePlay
 		Assert.True(Score > 100);
 		Assert.Equal(7, Game.bricks.Count);
 		Assert.True(RunUntil(() => scene.Get<Text>("TOnMessages").text == "3 - Let's go", 5));
+		Front(Brick.Type.NORMAL, Game.bricks[0].side, 1);
+		TapRight();
+		var idle = Game.ton.transform.localPosition.x;
+		Run(0.1f);
+		Assert.NotEqual(idle, Game.ton.transform.localPosition.x);
 
 		Front(Brick.Type.BOMB, Brick.Side.LEFT);
 		Tap(Brick.Side.RIGHT);
@@ -188,7 +199,14 @@ public class GameRoundTests : GamePlay
 		Assert.Equal(new[] { 0, 0, 0, 1, 1, 1, 1, 2 }, videos);
 
 		AdColony.OnAdAvailabilityChange(true, GlobalGameData.ADCOLONY_ZONE_ID);
+		Assert.Equal(2, Count(VIDEO));
+		LoseGame();
+		AdColony.OnAdAvailabilityChange(false, GlobalGameData.ADCOLONY_ZONE_ID);
+		Assert.Equal(2, Count(VIDEO));
+		AdColony.OnAdAvailabilityChange(true, GlobalGameData.ADCOLONY_ZONE_ID);
 		Assert.Equal(3, Count(VIDEO));
+		Run(0.1f);
+		Assert.True(Shown("PlayAgainButton"));
 	}
 
 	[Fact]

@@ -53,6 +53,16 @@ public class SoundTests : TestWorld
 		Assert.True(copy);
 		Run(0.1f);
 		Assert.False(copy);
+
+		AudioManager loaded = new GameObject("Loaded").AddComponent<AudioManager>();
+		loaded.audioFolder = "Sounds";
+		loaded.audioNames = new[] { "Coin" };
+		loaded.autoLoad = true;
+		loaded.Init();
+		Assert.False(loaded.IsPlaying("Coin"));
+		loaded.Dispose();
+		loaded.Init();
+		Assert.False(loaded.IsPlaying("Coin"));
 	}
 
 	[Fact]
