@@ -34,7 +34,7 @@ public class Oscillator : MonoBehaviour
     public float OriginalRotation;
 
     //scheduling sin() cos() -1 1
-    float _spy=0f;
+    float _spx=0f;
     float _cpy=0f;
     float _ssx=0f;
     float _csy=0f;
@@ -83,7 +83,7 @@ public class Oscillator : MonoBehaviour
     /// <summary>
     /// Squared-distance tolerance for lock checks, roughly 0.003 units of linear distance.
     /// </summary>
-    private float _sqrtLimit=9e-06f;
+    private float _sqrLimit=9e-06f;
     public float EditorSpeedFade=0;
 
     #endregion
@@ -213,7 +213,7 @@ public class Oscillator : MonoBehaviour
                     if(Mathf.Approximately(RotationOscillation,0))
                     {
                         _rlp=(_lr-new Vector3(0, 0, OriginalRotation)).sqrMagnitude;
-                        RotLocked=_rlp <= _sqrtLimit;
+                        RotLocked=_rlp <= _sqrLimit;
                     }else
                     {
                         transform.localEulerAngles=new Vector3(0,0,SettedRotation+_ro*RotationOscillation);
@@ -239,7 +239,7 @@ public class Oscillator : MonoBehaviour
                     if(Mathf.Approximately(ScaleOscillationX,0) && Mathf.Approximately(ScaleOscillationY,0))
                     {
                         _slp=(OriginalScale-_ls).sqrMagnitude;
-                        SclLocked=_slp <= _sqrtLimit;
+                        SclLocked=_slp <= _sqrLimit;
                         if(SclLocked && PrepareForDrawCallBatching)
                         {
                             // With batching preparation the scale lock holds only at exactly unit
@@ -253,7 +253,7 @@ public class Oscillator : MonoBehaviour
                     // in the same tick.
                     if(PrepareForDrawCallBatching &&_ls!=Vector3.one)
                     {
-                        if((_ls-Vector3.one).sqrMagnitude>=_sqrtLimit)
+                        if((_ls-Vector3.one).sqrMagnitude>=_sqrLimit)
                         {
                             transform.localScale=Vector3.Lerp(_ls,Vector3.one,0.5f);
                         }else
@@ -275,7 +275,7 @@ public class Oscillator : MonoBehaviour
                     if(Mathf.Approximately(PosOscillationX,0) && Mathf.Approximately(PosOscillationY,0))
                     {
                         _plp=(OriginalPosition-_p).sqrMagnitude;
-                        PosLocked=_plp <= _sqrtLimit;
+                        PosLocked=_plp <= _sqrLimit;
                     }
 
                     if(!PosLocked)
@@ -283,7 +283,7 @@ public class Oscillator : MonoBehaviour
                         if(SpeedRadiansPX!=0)
                         {
                             _rpx+=SpeedRadiansPX*_sf*FTimeManager.Instance.Scale;
-                            _spy=Mathf.Sin(_rpx+DelayX);
+                            _spx=Mathf.Sin(_rpx+DelayX);
                         }
                         if(SpeedRadiansPY!=0)
                         {
@@ -294,7 +294,7 @@ public class Oscillator : MonoBehaviour
                         // Same halfway easing as scale; sine on X and cosine on Y with equal
                         // speeds trace an ellipse.
                         _p=Vector3.Lerp(_p,
-                            new Vector3(SettedPosition.x+_spy*PosOscillationX,
+                            new Vector3(SettedPosition.x+_spx*PosOscillationX,
                                 SettedPosition.y+_cpy*PosOscillationY,
                                 SettedPosition.z),0.5f);
 

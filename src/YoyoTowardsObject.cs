@@ -9,9 +9,9 @@ public class YoyoTowardsObject : MonoBehaviour
     public float minDistance=20f;
     public float maxDistance=100f;
     public float speed=20f;
-    float _sqrtMinDist, _sqrtMaxDist;
+    float _sqrMinDist, _sqrMaxDist;
     float _dir=1f;
-    float _dist;
+    float _sqrDist;
     bool _allowChangeDirection;
 
     // Use this for initialization
@@ -23,16 +23,16 @@ public class YoyoTowardsObject : MonoBehaviour
     // Update is called once per frame
     void Update ()
     {
-        _dist = Vector3.SqrMagnitude(transform.position-target.position);
+        _sqrDist = Vector3.SqrMagnitude(transform.position-target.position);
         // Squared so they compare with the squared distance without a square root.
-        _sqrtMinDist=minDistance*minDistance;
-        _sqrtMaxDist=maxDistance*maxDistance;
-        _allowChangeDirection=_dist<=_sqrtMinDist || _dist>=_sqrtMaxDist;
+        _sqrMinDist=minDistance*minDistance;
+        _sqrMaxDist=maxDistance*maxDistance;
+        _allowChangeDirection=_sqrDist<=_sqrMinDist || _sqrDist>=_sqrMaxDist;
         if(_allowChangeDirection)
         {
             // Between the bounds the previous direction is kept; _dir starts at 1, so the object
             // first moves toward the target.
-            _dir=(_dist<=_sqrtMinDist)?-1:(_dist>=_sqrtMaxDist)?1:-1;
+            _dir=(_sqrDist<=_sqrMinDist)?-1:(_sqrDist>=_sqrMaxDist)?1:-1;
         }
         float step=_dir* speed * Time.deltaTime;
         transform.position = Vector3.MoveTowards(transform.position, target.position, step);
