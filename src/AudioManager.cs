@@ -171,12 +171,11 @@ public class AudioManager : MonoBehaviour
                 // Each copy gets its own GameObject and AudioSource, so copies of the same clip
                 // can overlap. The tag must exist in the project's tag list for the assignment to
                 // succeed.
-                GameObject o = new GameObject("CustomOneShotAudio");
-                o.name = "Audio_" + audioName + "_" + _oneShotAudios[audioIndex];
-                o.tag = "CustomOneShotAudio";
-                o.transform.position = position;
-                o.transform.parent = transform;
-                AudioSource itemSource = o.AddComponent<AudioSource>();
+                GameObject audioGameObject = new GameObject("Audio_" + audioName + "_" + _oneShotAudios[audioIndex]);
+                audioGameObject.tag = StructureTags.CUSTOM_ONE_SHOT_AUDIO_TAG;
+                audioGameObject.transform.position = position;
+                audioGameObject.transform.parent = transform;
+                AudioSource itemSource = audioGameObject.AddComponent<AudioSource>();
                 itemSource.clip = item.clip;
                 itemSource.volume = volume;
                 itemSource.pitch = pitch;
@@ -184,7 +183,7 @@ public class AudioManager : MonoBehaviour
                 itemSource.panStereo = pan;
                 itemSource.Play();
                 // The count goes back down once the clip's length has elapsed.
-                StartCoroutine(DisposeOneShotAudio(o, audioIndex, itemSource.clip.length));
+                StartCoroutine(DisposeOneShotAudio(audioGameObject, audioIndex, itemSource.clip.length));
             }
 
             if (autoDispose)
@@ -215,8 +214,7 @@ public class AudioManager : MonoBehaviour
 
         // The tag search covers the whole scene, so this also removes copies started by other
         // AudioManagers. The per-index counters are left unchanged here.
-        GameObject[] _oneShotAudioObjects = GameObject.FindGameObjectsWithTag("CustomOneShotAudio");
-        FTools.DestroyItemsIn(_oneShotAudioObjects, false);
+        FTools.DestroyItemsIn(GameObject.FindGameObjectsWithTag(StructureTags.CUSTOM_ONE_SHOT_AUDIO_TAG), false);
     }
 
     public void PlayAudiosInQueue(string firstAudioName, string secondAudioName, float volume = 1, bool secondAudioLoop = false)

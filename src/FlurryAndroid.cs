@@ -183,7 +183,7 @@ public class FlurryAndroid
     {
         if (_initialized)
         {
-            AndroidJavaObject flurryEventRecordStatusObject = flurryAgent.CallStatic<AndroidJavaObject>("logEvent", eventId);
+            flurryAgent.CallStatic<AndroidJavaObject>("logEvent", eventId);
         }
     }
 
@@ -191,7 +191,7 @@ public class FlurryAndroid
     {
         if (_initialized)
         {
-            AndroidJavaObject flurryEventRecordStatusObject = flurryAgent.CallStatic<AndroidJavaObject>("logEvent", eventId, timed);
+            flurryAgent.CallStatic<AndroidJavaObject>("logEvent", eventId, timed);
         }
     }
 
@@ -223,7 +223,7 @@ public class FlurryAndroid
                 }
             }
 
-            AndroidJavaObject flurryEventRecordStatusObject = flurryAgent.CallStatic<AndroidJavaObject>("logEvent", eventId, jsonMap, timed);
+            flurryAgent.CallStatic<AndroidJavaObject>("logEvent", eventId, jsonMap, timed);
         }
     }
 
