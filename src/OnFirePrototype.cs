@@ -433,7 +433,7 @@ public class OnFirePrototype : MonoBehaviour
 		var explosion = GameObject.Instantiate(ExplosionPrefab);
 		// Parented outside the brick container, so the explosion does not move when the container
 		// shifts down.
-		explosion.transform.SetParent(transform.parent.transform);
+		explosion.transform.SetParent(transform.parent);
 		var position = Vector3.zero;
 		position.x = (brick.IsLeft ? 1f : -1f) * brickWidth * 0.5f;
 		explosion.transform.localPosition = position;
@@ -627,7 +627,7 @@ public class OnFirePrototype : MonoBehaviour
 		UpdateScore(Mathf.CeilToInt(_scoreMultiplyer * points));
 
 		var bonus = GameObject.Instantiate(BonusPointPrefab);
-        bonus.transform.SetParent(transform.parent.transform);
+        bonus.transform.SetParent(transform.parent);
 		bonus.transform.localPosition = new Vector3(brick.IsSpecial ? (brick.type == Brick.Type.SPECIAL ? 1 : -1) * brickWidth * 0.5f : brick.transform.localPosition.x + UnityEngine.Random.Range(-50f, 50f), scoreLabel.transform.localPosition.y + 200, scoreLabel.transform.localPosition.z);
 		bonus.transform.localScale = Vector3.one;
 		StartCoroutine(AnimateBonusPoint(bonus, points));
@@ -639,7 +639,7 @@ public class OnFirePrototype : MonoBehaviour
 		GlobalGameManager.Instance.soundFx.PlayOneShotAudio("PowerUp", Vector3.zero, 0.5f, false, UnityEngine.Random.Range(1f, 2f));
 		RestoreHeart();
 		var bonus = GameObject.Instantiate(BonusHeartPrefab);
-        bonus.transform.SetParent(transform.parent.transform);
+        bonus.transform.SetParent(transform.parent);
         bonus.transform.localPosition = new Vector3(posX*brickWidth*0.5f, scoreLabel.transform.localPosition.y + 200, scoreLabel.transform.localPosition.z);
         bonus.transform.localScale = Vector3.one;
         StartCoroutine(AnimateBonusHeart(bonus));
@@ -649,12 +649,12 @@ public class OnFirePrototype : MonoBehaviour
 	{
 		// Only big bonuses exceed MAX_BONUS_POINTS, because coin points are at most ceil(3 * 1) =
 		// 3. They show at double size and take 4 s to fall instead of 1 s.
-		var speed = points > MAX_BONUS_POINTS ? 4 : 1;
+		var duration = points > MAX_BONUS_POINTS ? 4 : 1;
 		if (points > MAX_BONUS_POINTS)
 		{
 			bonusPointGO.transform.localScale = new Vector3(2, 2, 2);
 		}
-		yield return bonusPointGO.transform.DOLocalMoveY(bonusPointGO.transform.localPosition.y - 150, speed).WaitForCompletion();
+		yield return bonusPointGO.transform.DOLocalMoveY(bonusPointGO.transform.localPosition.y - 150, duration).WaitForCompletion();
 
 		Destroy(bonusPointGO);
 		yield return null;
@@ -662,9 +662,9 @@ public class OnFirePrototype : MonoBehaviour
 
 	IEnumerator AnimateBonusHeart(GameObject bonusHeartGO)
 	{
-		var speed = 4;
+		var duration = 4;
 		bonusHeartGO.transform.localScale = new Vector3(2, 2, 2);
-		yield return bonusHeartGO.transform.DOLocalMoveY(bonusHeartGO.transform.localPosition.y - 150, speed).WaitForCompletion();
+		yield return bonusHeartGO.transform.DOLocalMoveY(bonusHeartGO.transform.localPosition.y - 150, duration).WaitForCompletion();
 
 		Destroy(bonusHeartGO);
 		yield return null;
@@ -858,7 +858,7 @@ public class OnFirePrototype : MonoBehaviour
 	/// </summary>
 	void GenerateBrick()
 	{
-		Random.seed = ((int)System.DateTime.Now.Ticks);
+		Random.seed = (int)System.DateTime.Now.Ticks;
 		float chance = FTools.RandomInt(0, 100) / 100f;
 		float side = FTools.RandomInt(0, 100) / 100f;
 		Brick brick = null;
@@ -909,7 +909,7 @@ public class OnFirePrototype : MonoBehaviour
 
 		// Bricks stack upward at one brick pitch per brickIndex in container space. Bricks
 		// accepted on either side are centred; others sit half a brick to their side.
-		brick.transform.localPosition = new Vector3((brick.IsSpecial || brick.IsBomb || brick.IsJetpack) ? 0 : (brick.IsLeft ? -brickWidth : brickWidth) * 0.5f, (brickIndex) * (brickHeight + brickMargin), 0);
+		brick.transform.localPosition = new Vector3((brick.IsSpecial || brick.IsBomb || brick.IsJetpack) ? 0 : (brick.IsLeft ? -brickWidth : brickWidth) * 0.5f, brickIndex * (brickHeight + brickMargin), 0);
 		brick.transform.localScale = Vector3.one;
 		brick.name = "brick" + brick.type.ToString() + brickIndex.ToString();
 
@@ -1270,7 +1270,7 @@ public class OnFirePrototype : MonoBehaviour
     {
         if (InterfaceStateMachine.Instance)
         {
-            InterfaceStateMachine.Instance.CloseState("FacebookOverlayState");
+            InterfaceStateMachine.Instance.CloseState(StructureNames.FACEBOOK_OVERLAY_STATE);
         }
         // Without the permission the session is logged out, so the next game asks again.
         if (Facebook.Unity.AccessToken.CurrentAccessToken.Permissions.Contains("publish_actions"))
@@ -1321,8 +1321,8 @@ public class OnFirePrototype : MonoBehaviour
 
         UnityEngine.Analytics.Analytics.CustomEvent("GameCompleted",  new Dictionary<string, object>{
             { "totalTime", (Time.time - gameStartTime).ToString() },
-            { "correctBricks", (correctBricks).ToString() },
-            { "maxCorrectBricksWithoutErrorsOnThisMatch", (maxCorrectBricksWithoutErrorsOnThisMatch).ToString() },
+            { "correctBricks", correctBricks.ToString() },
+            { "maxCorrectBricksWithoutErrorsOnThisMatch", maxCorrectBricksWithoutErrorsOnThisMatch.ToString() },
 		});
 
         if (!GooglePlayGames.PlayGamesPlatform.Instance.IsAuthenticated())
