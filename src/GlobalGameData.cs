@@ -180,8 +180,8 @@ public class GlobalGameData : MonoBehaviour
             // Every submitted score becomes LastPoints; the record only updates when higher or
             // when none is stored.
             LastPoints=value;
-            int rp=PlayerPrefs.GetInt("RecordPoints",0);
-            if(rp==0 || value>rp)
+            int record=PlayerPrefs.GetInt("RecordPoints",0);
+            if(record==0 || value>record)
             {
                 PlayerPrefs.SetInt("RecordPoints",value);
             }
@@ -198,9 +198,9 @@ public class GlobalGameData : MonoBehaviour
         set
         {
             LastWinSeconds=value;
-            int rp=PlayerPrefs.GetInt("RecordWinSeconds",0);
+            int record=PlayerPrefs.GetInt("RecordWinSeconds",0);
             //if come from lower value
-            if(rp==0 || value<rp)
+            if(record==0 || value<record)
             {
                 PlayerPrefs.SetInt("RecordWinSeconds",value);
             }
